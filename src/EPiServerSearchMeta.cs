@@ -9,10 +9,11 @@ using System;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Data;
+using EPiServer;
 
 namespace Google.SearchMeta.Controls
 {
-    [ToolboxData("<{0}:EPiServerSearchMeta runat=server></{0}:ServerControl1>")]
+    [ToolboxData("<{0}:EPiServerSearchMeta runat=server></{0}:EPiServerSearchMeta>")]
     public class EPiServerSearchMeta : Control
     {
         #region Props
@@ -28,6 +29,25 @@ namespace Google.SearchMeta.Controls
         #endregion Props
 
         #region Events
+
+        protected override void OnLoad(EventArgs e)
+        {
+            InitValues();
+            if ((Page.Request.UserAgent ?? "").Contains(UserAgentString) || Page.Request.QueryString[QuerystringCodeKey] == QuerystringCode)
+            {
+                foreach (string property in Properties.Split(','))
+                {
+                    string name = property.Trim();
+                    object value = ((PageBase)Page).CurrentPage[name];
+                    if (value != null)
+                    {
+                        AddMetaTag(name, value.ToString());
+                    }
+                }
+            }
+
+            base.OnLoad(e);
+        }
 
         protected override void OnPreRender(EventArgs e)
         {
