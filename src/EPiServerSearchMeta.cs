@@ -61,6 +61,8 @@ namespace Google.SearchMeta.Controls
                 this.Controls.Add(tag);
                 this.Controls.Add(new LiteralControl("\n"));
             }
+
+            base.OnPreRender(e);
         }
 
         #endregion Events
