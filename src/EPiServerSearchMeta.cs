@@ -89,12 +89,8 @@ namespace Google.SearchMeta.Controls
 
             MetaTags = new DataTable();
 
-            DataColumn col;
-            col = new DataColumn("Name", typeof(System.String));
-            this.MetaTags.Columns.Add(col);
-
-            col = new DataColumn("Content", typeof(System.String));
-            this.MetaTags.Columns.Add(col);
+            this.MetaTags.Columns.Add(new DataColumn("Name", typeof(System.String)));
+            this.MetaTags.Columns.Add(new DataColumn("Content", typeof(System.String)));
         }
 
         private void AddMetaTag(string name, string content)
